@@ -253,18 +253,4 @@ public class JobTests : Scene
         Host.Step();
         Assert.True(sound.bgAudio == null);
     }
-
-    internal static int Answer()
-    {
-        var factors = Pay().question.text.Split(' ');
-        return factors[0].ToInt() * factors[2].ToInt();
-    }
-
-    internal static Pay Pay() { return GameObject.Find("pay").GetComponent<Pay>(); }
-
-    internal static void KeyIn(int number)
-    {
-        Host.Tap("pay/" + number / 10);
-        Host.Tap("pay/" + number % 10);
-    }
 }

@@ -126,10 +126,10 @@ public class RuleTests : Scene
     public void AWrongAnswerFlashesAndClearsAndTheThirdMissDrawsANewQuestion()
     {
         Title.instance.Pay();
-        var pay = JobTests.Pay();
+        var pay = Pay();
         for (int miss = 1; miss <= 3; miss++)
         {
-            JobTests.KeyIn(JobTests.Answer() + 1);
+            KeyIn(Answer() + 1);
             Assert.Equal(2, pay.answer.text.Length);
             Assert.True(pay.answer.color.r > 0);
             Host.Wait(1);
@@ -147,7 +147,7 @@ public class RuleTests : Scene
         TJIap.answersPaid = true;
         Host.Tap("levelButton_1");
         Level.instance.Pay();
-        JobTests.KeyIn(JobTests.Answer());
+        KeyIn(Answer());
         Assert.True(Manager.UnlockLevel);
         Assert.True(Manager.NoAD);
         Assert.Contains("[toast] 购买成功", Printed());

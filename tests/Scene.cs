@@ -60,4 +60,19 @@ public abstract class Scene : IDisposable
         Assert.True(Host.Drag("shapeRoot/#0", "holeRoot/#0"));
         Host.Wait(2.1f);
     }
+
+    /// <summary>The answer to the Pay panel's times question.</summary>
+    protected static int Answer()
+    {
+        var factors = Pay().question.text.Split(' ');
+        return factors[0].ToInt() * factors[2].ToInt();
+    }
+
+    protected static Pay Pay() { return GameObject.Find("pay").GetComponent<Pay>(); }
+
+    protected static void KeyIn(int number)
+    {
+        Host.Tap("pay/" + number / 10);
+        Host.Tap("pay/" + number % 10);
+    }
 }
