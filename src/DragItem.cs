@@ -49,10 +49,9 @@ public class DragItem : MonoBehaviour,IBeginDragHandler, IDragHandler, IEndDragH
             return;
         }
 
-        isPressing = true;//按钮声明为按下
-
         if (!fit&&canPress)
         {
+            isPressing = true;//按钮声明为按下
             // Kill the bounce tween first so it cannot pull the shape away while it follows the
             // pointer.
             transform.DOKill();//杀死所有Dotween
@@ -73,7 +72,7 @@ public class DragItem : MonoBehaviour,IBeginDragHandler, IDragHandler, IEndDragH
             return;
         }
 
-        if (!fit)
+        if (!fit&&isPressing)
         {
             transform.position = Input.mousePosition;//移动
             // Dragging counts as activity, so the 15 second idle hint does not fire mid-drag.
@@ -90,9 +89,7 @@ public class DragItem : MonoBehaviour,IBeginDragHandler, IDragHandler, IEndDragH
             return;
         }
 
-        isPressing = false;//声明按钮非按下
-
-        if (!fit)
+        if (!fit&&isPressing)
         {
             // A drop without a match snaps back to the spawn point and restarts the bounce from
             // there.
@@ -100,6 +97,7 @@ public class DragItem : MonoBehaviour,IBeginDragHandler, IDragHandler, IEndDragH
             Game.instance.timer = 0;
             Move();
         }
+        isPressing = false;//声明按钮非按下
     }
 
     //移动方向分为四种，-X,-Y,X,Y

@@ -150,7 +150,8 @@ public class Game : UISingleton<Game>
                 }
             }
         }
-        ShowHint(shapeHint, holeHint);//记录之后执行gameobject方法
+        if (shapeHint != null)
+            ShowHint(shapeHint, holeHint);//记录之后执行gameobject方法
     }
 
     //提示

@@ -94,6 +94,7 @@ public class SoundManager : MonoBehaviour
             // The loop runs backwards so RemoveAt never moves items that have not been visited
             // yet.
             audios[i].Stop();
+            Destroy(audios[i]);
             audios.RemoveAt(i);
         }
     }

@@ -113,8 +113,13 @@ public class JobTests : Scene
     [Fact]
     public void PressSaysTheShapeADropElsewhereGoesBackAndTheLastFitFinishes()
     {
-        Open(1, 2);
+        Host.Tap("levelButton_1");
+        Host.Tap("levelRoot/2");
         var shape = Shapes.GetChild(0).GetComponent<DragItem>();
+        Host.Drag("shapeRoot/#0", "holeRoot/#0");
+        Assert.Equal(1, Holes.childCount);
+        Host.Wait(3.9f);
+        Assert.True(Math.Abs(shape.transform.localPosition.x - (shape.originPos.x - 850)) < 5);
         Printed();
         Host.Tap("shapeRoot/#0");
         Assert.Contains("♪ Audio/" + shape.shapeColor + shape.shape, Printed());
@@ -125,7 +130,7 @@ public class JobTests : Scene
         Assert.Contains("♪ Audio/match", Printed());
         Assert.Equal(0, Holes.childCount);
         Assert.Equal(Game.instance.bgRoot.transform, shape.transform.parent);
-        Host.Wait(1.1f);
+        Host.Wait(2.1f);
         Assert.Equal(1, Game.instance.ShowTime);
         Assert.Equal(1, Shapes.childCount);
         Assert.False(Shown("Finish"));

@@ -1,6 +1,7 @@
 using System;
 using TJ;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -92,6 +93,7 @@ public class RuleTests : Scene
         Host.Tap("Restart");
         Assert.Equal(16, Manager.CurrentLevel);
         Assert.True(Shown("Game"));
+        Host.Wait(1.1f);
 
         Fit();
         Fit();
@@ -183,5 +185,14 @@ public class RuleTests : Scene
         Assert.False(Game.instance.guide);
         Host.Wait(0.5f);
         Assert.NotEqual(shape.GetComponent<DragItem>().originPos, shape.transform.localPosition);
+
+        var held = shape.GetComponent<DragItem>();
+        held.OnBeginDrag(new PointerEventData());
+        Host.Wait(14.6f);
+        Assert.True(Game.instance.guide);
+        Host.Wait(2.8f);
+        held.transform.position = Holes.GetChild(0).position;
+        Host.Wait(1.2f);
+        Assert.False(Game.instance.guide);
     }
 }
