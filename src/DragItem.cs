@@ -38,7 +38,7 @@ public class DragItem : MonoBehaviour,IBeginDragHandler, IDragHandler, IEndDragH
         {
             // The sound key is the colour number followed by the shape number, e.g. colour 3 with
             // shape 2 plays "32".
-            SoundManager.instance.PlayerSound(shapeColor.ToString() + shape.ToString());//色号加图形编号
+            SoundManager.instance.PlaySound(shapeColor.ToString() + shape.ToString());//色号加图形编号
         }     
     }
     //开始拖动，GameObejct被拖动置为初始状态
@@ -265,7 +265,7 @@ public class DragItem : MonoBehaviour,IBeginDragHandler, IDragHandler, IEndDragH
            && collision.GetComponent<DragItem>().shape == this.shape
            && collision.GetComponent<DragItem>().size == this.size&&isPressing)//此为tip：检测到碰撞的必须类型不同!
         {
-                    SoundManager.instance.PlayerSound("match");
+                    SoundManager.instance.PlaySound("match");
 
                     Game.instance.timer = 0;
 

@@ -39,7 +39,7 @@ public class Finish : UISingleton<Finish>
         //检查解锁功能
         CheckUnlock();
         //播放庆祝语音
-        SoundManager.instance.PlayerSound(GetRandomSound());
+        SoundManager.instance.PlaySound(GetRandomSound());
         //显示广告
         TJAds.ShowBanner(new TJAds.Param()
         {

@@ -43,7 +43,7 @@ public class SoundManager : MonoBehaviour
         bgAudio.Play();
     }
 
-    public void PlayerSound(string name)
+    public void PlaySound(string name)
     {
         // Each effect gets its own AudioSource so sounds can overlap, and shortAudio always points
         // to the newest one.

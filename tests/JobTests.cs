@@ -243,8 +243,8 @@ public class JobTests : Scene
     public void EffectsOverlapFinishedOnesGoAndMusicPausesGoesOnAndStops()
     {
         var sound = SoundManager.instance;
-        sound.PlayerSound("match");
-        sound.PlayerSound("32");
+        sound.PlaySound("match");
+        sound.PlaySound("32");
         Assert.Equal(2, sound.audios.Count);
         Assert.NotSame(sound.audios[0], sound.audios[1]);
         Host.Step();
