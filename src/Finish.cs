@@ -102,7 +102,7 @@ public class Finish : UISingleton<Finish>
         }
         // Going past MAX_LEVEL (16) returns to the title. The saved level stays at 17, which
         // Restart and Last clamp back to 16.
-        if (GameManager.instance.CurrentLevel>16)
+        if (GameManager.instance.CurrentLevel>GameManager.MAX_LEVEL)
         {//当末尾超过16关时退出至游戏首页。
             BackToMain();
         return;
@@ -114,9 +114,9 @@ public class Finish : UISingleton<Finish>
     //重开ok
     public void Restart()
     {
-        if (GameManager.instance.CurrentLevel > 16)
+        if (GameManager.instance.CurrentLevel > GameManager.MAX_LEVEL)
         {//当末尾超过16关时进入16关
-            GameManager.instance.CurrentLevel = 16;
+            GameManager.instance.CurrentLevel = GameManager.MAX_LEVEL;
         }
         UIManager.instance.Close<Finish>();
         UIManager.instance.Open<Game>();
@@ -137,9 +137,9 @@ public class Finish : UISingleton<Finish>
         }
         else
         {
-            if (GameManager.instance.CurrentLevel > 16)
+            if (GameManager.instance.CurrentLevel > GameManager.MAX_LEVEL)
             {//当末尾超过16关时降回16关再上一关
-                GameManager.instance.CurrentLevel = 16;
+                GameManager.instance.CurrentLevel = GameManager.MAX_LEVEL;
             }
             GameManager.instance.CurrentLevel -= 1;
             CheckUnlock();
@@ -153,7 +153,7 @@ public class Finish : UISingleton<Finish>
     public void Next()
     {
         // Browsing stops at 16, and at level 3 and beyond when not unlocked.
-        if (GameManager.instance.CurrentLevel >= 16)
+        if (GameManager.instance.CurrentLevel >= GameManager.MAX_LEVEL)
         {//最后一关了不能点下一关
             return;
         }

@@ -21,7 +21,7 @@ public class Level : UISingleton<Level>
     }
     void InitLevel()
     {
-        for(int i=0;i<16;i++)
+        for(int i=0;i<GameManager.MAX_LEVEL;i++)
         {
             GameObject go = Instantiate(levelPrefab, levelRoot.transform);
             go.SetActive(true);
@@ -33,7 +33,7 @@ public class Level : UISingleton<Level>
 
     void ClearLevels()
     {
-        for(int i=0;i<16;i++)
+        for(int i=0;i<GameManager.MAX_LEVEL;i++)
         {
             Destroy(levelRoot.GetChild(i));
         }

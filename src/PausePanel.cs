@@ -57,9 +57,9 @@ public class PausePanel : MonoBehaviour
         // Level 1 is the lowest, so stepping back stops there.
         if (GameManager.instance.CurrentLevel == 1) return;
         // A value above 16 is clamped to 16 first, so stepping back always lands on 15 or lower.
-        if(GameManager.instance.CurrentLevel>16)
+        if(GameManager.instance.CurrentLevel>GameManager.MAX_LEVEL)
         {
-            GameManager.instance.CurrentLevel = 16;
+            GameManager.instance.CurrentLevel = GameManager.MAX_LEVEL;
         }
         GameManager.instance.CurrentLevel--;
         InitStar();
@@ -69,7 +69,7 @@ public class PausePanel : MonoBehaviour
     public void Next()
     {
         // With the purchase, browsing stops at level 16.
-        if (GameManager.instance.CurrentLevel >=16) return;
+        if (GameManager.instance.CurrentLevel >=GameManager.MAX_LEVEL) return;
         // Without the purchase, browsing stops at level 3, the last free one.
         if (!GameManager.instance.UnlockLevel&&GameManager.instance.CurrentLevel >= 3) return;
         GameManager.instance.CurrentLevel++;
