@@ -182,8 +182,7 @@ public class DragItem : MonoBehaviour,IBeginDragHandler, IDragHandler, IEndDragH
     {
         // Grid index to local position in 450 unit steps: x 0 → -900, 2 → 0, 4 → 900; y 0 → -450,
         // 1 → 0, 2 → 450.
-        Vector3 pos_vec = new Vector3(Set_x( pos.x), Set_y(pos.y),0);
-        transform.localPosition = pos_vec;
+        transform.localPosition = new Vector3(Set_x( pos.x), Set_y(pos.y),0);
         originPos = transform.localPosition;
     }
     void SetSprite()

@@ -91,7 +91,7 @@ public class Finish : UISingleton<Finish>
         unlockTip.SetActive(false);
         unlockBtn.SetActive(false);
     }
-    //下一关ok
+    //下一关
     public void NextLevel()
     {
         // overLevel is the level just finished. Advance only if the player has not browsed away
@@ -111,7 +111,7 @@ public class Finish : UISingleton<Finish>
         UIManager.instance.Close<Finish>();
         UIManager.instance.Open<Game>();
     }
-    //重开ok
+    //重开
     public void Restart()
     {
         if (GameManager.instance.CurrentLevel > GameManager.MAX_LEVEL)
@@ -121,13 +121,13 @@ public class Finish : UISingleton<Finish>
         UIManager.instance.Close<Finish>();
         UIManager.instance.Open<Game>();
     }
-    //退出ok
+    //退出
     public void BackToMain()
     {
         UIManager.instance.Close<Finish>();
         UIManager.instance.Open<Title>();
     }
-    //上一关ok
+    //上一关
     public void Last()
     {
         // Level 1 is the lower bound.
@@ -149,7 +149,7 @@ public class Finish : UISingleton<Finish>
 
         levelNum.text = "第" + GameManager.instance.CurrentLevel + "关";
     }
-    //下一关ok
+    //下一关
     public void Next()
     {
         // Browsing stops at 16, and at level 3 and beyond when not unlocked.
@@ -167,7 +167,7 @@ public class Finish : UISingleton<Finish>
         levelNum.text = "第" + GameManager.instance.CurrentLevel + "关";
     }
 
-    //支付ok
+    //支付
     public void Pay()
     {
         // Buttons are re-evaluated once payment completes.
